@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own; Start is empty.
+/// </summary>
+public class ShadowManager : MonoBehaviour {
+
+	void Start () {
+		
+	}
+}
