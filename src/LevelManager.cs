@@ -80,6 +80,7 @@ public class LevelManager : MonoBehaviour
         DOTween.Init();
 
         colorChanger = FindObjectOfType<ColorChanger>();
+        DontDestroyOnLoad(gameObject);
     }
 
     void Start()

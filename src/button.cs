@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the pressable child of a SwitchButton or SwitchButtonOutsider.
+/// </summary>
+public class button : MonoBehaviour
+{
+}
