@@ -146,15 +146,6 @@ public static class Scenes
         return connector.transform;
     }
 
-    /// <summary>An inside wall of a corridor: it stops pins and cuts links.</summary>
-    public static void InsideWall(Transform corridor, Vector3 localPosition)
-    {
-        GameObject wall = Make("InsideWall", corridor, localPosition, typeof(BoxCollider));
-        wall.tag = "Inside_Wall";
-        wall.layer = 13;
-        wall.GetComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 1);
-    }
-
     /// <summary>The board's four walls around the rectangle from (left, bottom) to (right, top).</summary>
     public static void Board(float left, float right, float bottom, float top)
     {

@@ -163,14 +163,14 @@ namespace DG.Tweening
         {
             float start = 0;
             return new Tweener(t, duration, () => start = t.localPosition.x,
-                k => t.localPosition = new Vector3(start + (end - start) * k, t.localPosition.y, t.localPosition.z));
+                k => t.localPosition = new Vector3(Mathf.Lerp(start, end, k), t.localPosition.y, t.localPosition.z));
         }
 
         public static Tweener DOLocalMoveZ(this Transform t, float end, float duration)
         {
             float start = 0;
             return new Tweener(t, duration, () => start = t.localPosition.z,
-                k => t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, start + (end - start) * k));
+                k => t.localPosition = new Vector3(t.localPosition.x, t.localPosition.y, Mathf.Lerp(start, end, k)));
         }
 
         public static Tweener DORotate(this Transform t, Vector3 end, float duration)
@@ -196,7 +196,7 @@ namespace DG.Tweening
         {
             float start = 0;
             return new Tweener(g, duration, () => start = g.color.a,
-                k => g.color = new Color(g.color.r, g.color.g, g.color.b, start + (end - start) * k));
+                k => g.color = new Color(g.color.r, g.color.g, g.color.b, Mathf.Lerp(start, end, k)));
         }
     }
 }

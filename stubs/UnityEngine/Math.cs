@@ -25,7 +25,7 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float k) => new Vector3(a.x / k, a.y / k, a.z / k);
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => t >= 1 ? b : a + (b - a) * t;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
@@ -90,7 +90,7 @@ namespace UnityEngine
 
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        public static Color Lerp(Color p, Color q, float t) =>
+        public static Color Lerp(Color p, Color q, float t) => t >= 1 ? q :
             new Color(p.r + (q.r - p.r) * t, p.g + (q.g - p.g) * t, p.b + (q.b - p.b) * t, p.a + (q.a - p.a) * t);
 
         public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
@@ -120,6 +120,7 @@ namespace UnityEngine
         /// <summary>Halves go to the even neighbour, as the engine does.</summary>
         public static float Round(float f) => (float)Math.Round(f);
         public static float Abs(float f) => Math.Abs(f);
+        public static float Lerp(float a, float b, float t) => t >= 1 ? b : a + (b - a) * t;
     }
 
     public static class Random
