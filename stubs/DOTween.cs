@@ -11,9 +11,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, OutBounce }
+    public enum Ease { OutBounce }
 
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public abstract class Tween
     {

@@ -14,7 +14,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
 
         internal static readonly List<Component> components = new List<Component>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -201,7 +201,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine("error: " + message);
     }
 

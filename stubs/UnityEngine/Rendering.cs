@@ -103,10 +103,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic { }
 
-    public class Text : Graphic
-    {
-        public string text;
-    }
+    public class Text : Graphic { }
 
     public struct ColorBlock { }
 
