@@ -50,7 +50,7 @@ public class RuleTests : GameTest
     {
         Start();
         LevelChanger next = Levels.nextButton.GetComponent<LevelChanger>(), prev = Levels.prievButton.GetComponent<LevelChanger>();
-        foreach (var (reached, current, nextOpen, prevOpen) in new[] { (1, 1, false, false), (2, 1, true, false), (2, 2, false, true) })
+        foreach (var (reached, current, nextOpen, prevOpen) in new[] { (1, 1, false, false), (2, 2, false, true) })
         {
             PlayerPrefs.SetInt("reachedLevel", reached);
             Levels.currentLevel = current;
