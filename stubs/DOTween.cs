@@ -24,7 +24,7 @@ namespace DG.Tweening
         /// <summary>Advances by dt; true once the tween has ended.</summary>
         internal abstract bool Advance(float dt);
 
-        internal virtual void Rewind()
+        internal void Rewind()
         {
             elapsed = 0;
             loopsDone = 0;

@@ -81,9 +81,8 @@ namespace UnityEngine
             if (pendingScene != null) LoadNow();
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Step(owner, routine);
-
-        static void Step(MonoBehaviour owner, IEnumerator routine)
+        /// <summary>Runs the coroutine to its next yield and keeps it until then, if it has one.</summary>
+        internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
             if (!routine.MoveNext()) return;
             double wait = routine.Current is WaitForSeconds w ? w.seconds : 0;
