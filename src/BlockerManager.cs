@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Makes its block a blocker: it starts blocked and stays so until its pattern is read along a
-/// closed path of pattern checkers, either way round. Once unblocked it stays unblocked.
+/// Makes its block a blocker: it starts blocked and is unblocked while its pattern is read along a
+/// closed path of pattern checkers, either way round; it blocks again once the pattern is not read.
 /// </summary>
 public class BlockerManager : MonoBehaviour
 {
@@ -25,10 +25,16 @@ public class BlockerManager : MonoBehaviour
 
     public void CheckIfUnblocking()
     {
-        if (isBlocked && patternManager.CheckIfContains(blockerPattern))
+        bool isRead = patternManager.CheckIfContains(blockerPattern);
+        if (isBlocked && isRead)
         {
             isBlocked = false;
             solutionManager.WillPlayActivatedSound();
+        }
+        else if (!isBlocked && !isRead)
+        {
+            isBlocked = true;
+            solutionManager.WillPlayDeActivatedSound();
         }
     }
 }

@@ -148,7 +148,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Blockers_UnblockWhenTheirPatternIsReadEitherWayAndOnlyThenMoveAndBounce()
+    public void Blockers_UnblockWhileTheirPatternIsReadEitherWayAndOnlyThenMoveAndBounce()
     {
         Play(() =>
         {
@@ -157,9 +157,9 @@ public class JobTests : GameTest
             p.parent.GetComponent<ElementManager>().isRotator = true;
             Pattern(p, "4", new Vector3(0, 0.3f, 0), 0);
             Pattern(CorridorBlock("Q", Vector3.zero, "l"), "2", new Vector3(-0.3f, 0, 0), 90);
-            Scenes.Block("K", new Vector3(1, 0, 0), 1, 1).gameObject.AddComponent<BlockerManager>().blockerPattern = 21;
-            Scenes.Block("L", new Vector3(3, 0, 0), 1, 1).gameObject.AddComponent<BlockerManager>().blockerPattern = 99;
-            Scenes.Board(-1.5f, 3.5f, -0.5f, 0.5f);
+            CorridorBlock("K", new Vector3(1, 0, 0), "r").parent.gameObject.AddComponent<BlockerManager>().blockerPattern = 21;
+            CorridorBlock("L", new Vector3(4, 0, 0), "l").parent.gameObject.AddComponent<BlockerManager>().blockerPattern = 99;
+            Scenes.Board(-1.5f, 4.5f, -0.5f, 0.5f);
         });
         Swipe(1, 0, 1, 0);
         Assert.Equal(1f, At("K").x);
@@ -167,8 +167,20 @@ public class JobTests : GameTest
         // The turn reads "1" then "2" along the closed path: 12 is 21 the other way round.
         Tap(-1, 0);
         Assert.False(Find<BlockerManager>("K").IsBlocked());
-        Assert.True(Find<BlockerManager>("L").IsBlocked());
         Assert.Equal(1, Printed("sound: block-activated"));
+
+        // The next turn opens the path: K blocks again and stays put.
+        Tap(-1, 0);
+        Assert.True(Find<BlockerManager>("K").IsBlocked());
+        Assert.Equal(1, Printed("sound: block-deactivated"));
+        Swipe(1, 0, 1, 0);
+        Assert.Equal(1f, At("K").x);
+
+        // Three more turns read 12 again; K slides to L, which closes the last corridor and wins.
+        for (int turn = 0; turn < 3; turn++) Tap(-1, 0);
+        Swipe(1, 0, 1, 0);
+        Assert.Equal(3f, At("K").x);
+        Assert.True(Find<BlockerManager>("L").IsBlocked());
         Assert.NotEqual(0.12f, At("K").z);
         Assert.Equal(0.12f, At("L").z);
     }
