@@ -31,7 +31,7 @@ public class Game_Manager : MonoBehaviour
     void Update()
     {
         // No input while a move, turn or press runs, or while a level is ending.
-        if (isPaused || (levelManager != null && levelManager.IsLevelEnding()))
+        if (isPaused || levelManager.IsLevelEnding())
         {
             return;
         }
@@ -39,7 +39,7 @@ public class Game_Manager : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             // A touch on the board only closes an open menu.
-            if (levelManager != null && levelManager.IsMenuOn())
+            if (levelManager.IsMenuOn())
             {
                 levelManager.TurnMenu(false);
                 return;
