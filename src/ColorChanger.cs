@@ -71,7 +71,7 @@ public class ColorChanger : MonoBehaviour {
 		if(SceneManager.GetActiveScene().name == "1")
 			colorSheme = 2;
 		else
-			colorSheme = Random.Range(1, 4);
+			colorSheme = Random.Range(1, 5);
 
 		// Only objects tagged and active at Awake are recoloured; shadows spawned later keep their
 		// own colour.
