@@ -121,7 +121,7 @@ public class WallMover : MonoBehaviour {
 
             if(Physics.Raycast(wallTr.position, dirr, out hit, 200, wallMask) && hit.transform.tag == "Wall" && hit.transform.GetComponent<WallManager>() != null)
             {
-                if(hit.distance < minDist)
+                if(hit.distance - 2.5f < minDist)
                     minDist = hit.distance - 2.5f;
             }
         }
