@@ -28,8 +28,9 @@ public class WallSwitcher : MonoBehaviour {
         gameManager = FindObjectOfType<Game_Manager>();
         solutionManager = FindObjectOfType<SolutionManager>();
         button = transform.Find("Button");
-        // Throws if no child is named "Button", since Find then returns null.
-        buttonZ = button.localPosition.z;
+        // Only a switcher with hasButton has a child named "Button" to press.
+        if (hasButton)
+            buttonZ = button.localPosition.z;
 
         levelManager = FindObjectOfType<LevelManager>(); // for Tutorial
     }
@@ -60,7 +61,8 @@ public class WallSwitcher : MonoBehaviour {
             }
         }
 
-        button.DOLocalMoveZ(buttonZ + 2.1f, 0.1f);
+        if (hasButton)
+            button.DOLocalMoveZ(buttonZ + 2.1f, 0.1f);
 
         if (isEnoughSpaceSomeWhere)
         {
@@ -112,7 +114,8 @@ public class WallSwitcher : MonoBehaviour {
         // Win check runs before the button lifts and the game unpauses.
         solutionManager.IsWin();
         AreWeChecking = false;
-        button.DOLocalMoveZ(buttonZ, 0.1f);
+        if (hasButton)
+            button.DOLocalMoveZ(buttonZ, 0.1f);
         gameManager.Pause(false);
     }
     
