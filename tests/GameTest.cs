@@ -113,12 +113,13 @@ public abstract class GameTest : IDisposable
     /// <summary>A pressable child marked with button, as switches have.</summary>
     protected static void Knob(Transform parent) => Scenes.Make("Knob", parent, Vector3.zero, typeof(button));
 
-    /// <summary>A wall switcher (layer 14, with its "Button") driving one mover of the given steps.</summary>
-    protected static WallMover Switcher(Vector3 at, Vector3 moverAt, int steps)
+    /// <summary>A wall switcher (layer 14, with its "Button" when hasButton) driving one mover of the given steps.</summary>
+    protected static WallMover Switcher(Vector3 at, Vector3 moverAt, int steps, bool hasButton)
     {
         GameObject switcher = Scenes.Make("Switcher", null, at, typeof(BoxCollider), typeof(WallSwitcher));
         switcher.layer = 14;
-        Scenes.Make("Button", switcher.transform, Vector3.zero);
+        switcher.GetComponent<WallSwitcher>().hasButton = hasButton;
+        if (hasButton) Scenes.Make("Button", switcher.transform, Vector3.zero);
         WallMover mover = Scenes.Make("Mover", null, moverAt, typeof(WallMover)).GetComponent<WallMover>();
         mover.moveSteps = steps;
         Scenes.Make("Piece", mover.transform, Vector3.zero);

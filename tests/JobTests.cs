@@ -46,6 +46,16 @@ public class JobTests : GameTest
         Assert.Equal((Color)theme.Highlight_2, Find<SpriteRenderer>("Highlight").color);
         Levels.LoadNext();
         Assert.Equal((Color)theme.Walls_Front_2, Levels.fader.color);
+
+        // Other levels pick among all four themes.
+        var themes = new System.Collections.Generic.HashSet<int>();
+        for (int i = 0; i < 64; i++)
+        {
+            SceneManager.LoadScene("2");
+            Host.Run(0.02f);
+            themes.Add(Object.FindObjectOfType<ColorChanger>().GetColorNumber());
+        }
+        Assert.Contains(4, themes);
     }
 
     [Fact]
@@ -197,7 +207,7 @@ public class JobTests : GameTest
             SwitchButton button = Scenes.Make("Switch", block, Vector3.zero, typeof(SwitchButton)).GetComponent<SwitchButton>();
             button.right = button.up = true;
             Knob(button.transform);
-            mover = Switcher(new Vector3(2, 0, 0), new Vector3(6, 3, 0), 2);
+            mover = Switcher(new Vector3(2, 0, 0), new Vector3(6, 3, 0), 2, true);
         });
 
         Tap(0, 0);
@@ -220,7 +230,10 @@ public class JobTests : GameTest
             GameObject outsider = Scenes.Make("Outsider", null, new Vector3(0, -3, 0), typeof(BoxCollider), typeof(SwitchButtonOutsider));
             outsider.GetComponent<SwitchButtonOutsider>().down = true;
             Knob(outsider.transform);
-            mover = Switcher(new Vector3(0, -5, 0), new Vector3(-4, 0, 0), 2);
+            mover = Switcher(new Vector3(0, -5, 0), new Vector3(-4, 0, 0), 2, false);
+            // The farther piece casts first; the nearer one's distance must still be taken.
+            mover.transform.Find("Piece").localPosition = new Vector3(-1, 0, 0);
+            Scenes.Make("Piece", mover.transform, new Vector3(0, 0.3f, 0));
         });
 
         Tap(0, -3);
