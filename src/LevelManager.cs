@@ -133,6 +133,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
+            levelEnding = true;
             currentLevel = 1;
         }
 
@@ -155,6 +156,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
+            levelEnding = true;
             currentLevel = PlayerPrefs.GetInt("howManyLevels");
         }
 
