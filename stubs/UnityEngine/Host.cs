@@ -129,7 +129,7 @@ namespace UnityEngine
         public static bool CanStreamedLevelBeLoaded(string name) => Host.HasScene(name);
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
