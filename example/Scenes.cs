@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// What the engine's scene files would hold: the first scene "Main" and two small levels, built
-/// from the game's own classes as ../shared/JOBS.md describes. Cells are one unit wide; walls sit
+/// from the game's own classes. Cells are one unit wide; walls sit
 /// a little inside a block's edge and holes a little past their cell, so that a gap of n cells
 /// measures a little over n.
 /// </summary>

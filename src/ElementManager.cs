@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
 using UnityEngine;
-//se3m10 manage element(cube with lookmesh and wall managers ternign up)
+//manage element(cube with lookmesh and wall managers ternign up)
 [System.Serializable]
 public class ElementManager : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
 
-//se3m09 level navigation(next/prev buttons lock)
+//level navigation(next/prev buttons lock)
 public class LevelChanger : MonoBehaviour
 {
     public bool isNext;

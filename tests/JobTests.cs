@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using VoxelBusters.NativePlugins.Demo;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, played through the game's classes as the game joins them.</summary>
+/// <summary>One test a job of the game, played through the game's classes as the game joins them.</summary>
 public class JobTests : GameTest
 {
     [Fact]
