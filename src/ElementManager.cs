@@ -131,7 +131,6 @@ public class ElementManager : MonoBehaviour
     if(!canRotateAll){
       return;
     }
-    Sequence seq = DOTween.Sequence();
     for (int i = 0; i < patternCheckers.Length; i++)
     {
       patternCheckers[i].ChangePatternAfterRotation();
@@ -165,7 +164,6 @@ public class ElementManager : MonoBehaviour
     // Input is paused for the 0.08 s turn and resumed only in SnapRotate, so a missed OnComplete
     // would leave the game paused.
     gameManager.Pause(true);
-    Sequence seq = DOTween.Sequence();
     //ba3d ma a7nii mn element tania hay3mla check lel patternChecker hwa ya3mla check lel corridor elzmnaha:
     for (int i = 0; i < patternCheckers.Length; i++)
     {
@@ -305,9 +303,8 @@ public class ElementManager : MonoBehaviour
 
     //3shan t3rf 2etkheles Wkam block yatagreb
     int distance = 999;
-    int checkWall = 999;
+    int checkWall = CheckWalls(direction);
     int checkPin = 999;
-    checkWall = CheckWalls(direction);
     // Pin checks run only when pins exist, so checkPin stays 999 otherwise. Example: wall 3, pin 2
     // gives a move of 2.
     if(pinManagers.Length > 0){

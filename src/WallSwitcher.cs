@@ -66,16 +66,11 @@ public class WallSwitcher : MonoBehaviour {
 
         if (isEnoughSpaceSomeWhere)
         {
-            float maxWallMove = 0;
             for (int i = 0; i < wallMovers.Length; i++)
             {
                 wallMovers[i].Go();
-                if (wallMovers[i].GetMoveSteps() > maxWallMove)
-                    maxWallMove = wallMovers[i].GetMoveSteps();
-
             }
             // We wait while the wall is moving
-            float walTimeMoving = currentSmallestBackDist /5;
             AreWeChecking = true;
             // 0.21 s outlasts the 0.2 s Go tween. The name string must match UnpouseDelay or the
             // coroutine does not start.
@@ -95,7 +90,6 @@ public class WallSwitcher : MonoBehaviour {
             else
             {
                 // We wait while the wall is moving
-                float walTimeMoving = currentSmallestBackDist / 5;
                 AreWeChecking = true;
                 StartCoroutine("UnpouseDelay", 0.7f);
             }
