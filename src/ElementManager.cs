@@ -451,7 +451,7 @@ public class ElementManager : MonoBehaviour
   private int CheckWalls(Direction direction)
   {
     // Starts at 999, so with no walls the result is 999, meaning unlimited.
-    float distance = 999;
+    int distance = 999;
     for (int i = 0; i < wallManagers.Length; i++)
     {
       int temp = wallManagers[i].CheckWalls(direction);
@@ -460,11 +460,11 @@ public class ElementManager : MonoBehaviour
         distance = temp;
       }
     }
-    return (int)distance;
+    return distance;
   }
   private int CheckPin(Direction direction)
   {
-    float distance = 999;
+    int distance = 999;
     for (int i = 0; i < pinManagers.Length; i++)
     {
       int temp = pinManagers[i].Check(direction);
@@ -473,6 +473,6 @@ public class ElementManager : MonoBehaviour
         distance = temp;
       }
     }
-    return (int)distance;
+    return distance;
   }
 }

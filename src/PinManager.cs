@@ -55,7 +55,7 @@ public class PinManager : MonoBehaviour {
 		holeDistance 							= 999;
 		// The ray points opposite to the direction's name, so Right casts along -x and Up along
 		// -y. Direction.None leaves a zero vector.
-		Vector3 checkingDirection 				= new Vector3 (+0f, 0f, 0f);
+		Vector3 checkingDirection 				= new Vector3 (0f, 0f, 0f);
 		if (direction == Direction.Right) 
 		{
 			checkingDirection 					= new Vector3 (-1f, 0f, 0f);
@@ -95,7 +95,7 @@ public class PinManager : MonoBehaviour {
     public int Check (Direction direction)
 	{
 		float distanceToReturn 					= 999f;
-		Vector3 checkingDirection 				= new Vector3 (+0f, 0f, 0f);
+		Vector3 checkingDirection 				= new Vector3 (0f, 0f, 0f);
 		if (direction == Direction.Right) 
 		{
 			checkingDirection 					= new Vector3 (-1f, 0f, 0f);

@@ -196,7 +196,7 @@ public class SolutionManager : MonoBehaviour {
 		// corridors, 0 == 0 counts as a win.
 		for (int i 						= 0; i < corridorManagers.Length; i++) 
 		{
-			if (corridorManagers [i].GetComponent<CorridorManager> ().IsInClosedPattern ())
+			if (corridorManagers [i].IsInClosedPattern ())
 			{
 				numberOfConnectorsSolved++;
 			}

@@ -130,7 +130,7 @@ public class WallMover : MonoBehaviour {
         // 999.
         minDist = Mathf.Round(minDist);
         if (minDist < moveSteps) {
-            goingBackDistance = (int)minDist;
+            goingBackDistance = minDist;
             return true;
         }
         return false ;
