@@ -107,19 +107,18 @@ public class WallMover : MonoBehaviour {
 
     public bool IsSomethingInFront()
     {
-        RaycastHit[] hits;
         RaycastHit hit;
         float minDist = 999;
         // Casts from each direct child toward where Go would move the wall next.
         foreach(Transform wallTr in transform)
         {
-            Vector3 dirr;
+            Vector3 direction;
             if (isOpened) 
-                dirr = -transform.right;
+                direction = -transform.right;
             else
-                dirr = transform.right;
+                direction = transform.right;
 
-            if(Physics.Raycast(wallTr.position, dirr, out hit, 200, wallMask) && hit.transform.tag == "Wall" && hit.transform.GetComponent<WallManager>() != null)
+            if(Physics.Raycast(wallTr.position, direction, out hit, 200, wallMask) && hit.transform.tag == "Wall" && hit.transform.GetComponent<WallManager>() != null)
             {
                 if(hit.distance - 2.5f < minDist)
                     minDist = hit.distance - 2.5f;
