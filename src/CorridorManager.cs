@@ -144,8 +144,8 @@ public class CorridorManager : MonoBehaviour {
 		
 	}
 
-	public void SetInClosedPattern(bool z) {
-		inClosedPattern = z;
+	public void SetInClosedPattern(bool closed) {
+		inClosedPattern = closed;
 	}
 
 	public bool IsTurnedOn() {

@@ -197,7 +197,7 @@ public class ElementManager : MonoBehaviour
   }
   public void SnapRotateAll()
   {
-    solutionManager.Check2();
+    solutionManager.CheckCorridors();
     if (!rotateWithPin){
       for (int i = 0; i < pinManagers.Length; i++)
       {

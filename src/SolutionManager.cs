@@ -140,7 +140,7 @@ public class SolutionManager : MonoBehaviour {
 	/// <summary>
 	/// Same passes as Check, but with no pattern check and no sounds.
 	/// </summary>
-	public void Check2()
+	public void CheckCorridors()
 	{
 		//Reset check
 		for (int i				= 0; i < corridorManagers.Length; i++) 
